@@ -61,30 +61,16 @@ public class PassengerController : MonoBehaviour {
 			Invoke("SayStation", Sound_1.instance.passengerWantToBuy.length);
 			return;
 		}
-		// The same station grouping as PeppaController.PlaySound1.
-		switch (station) {
-			case 3:
-			case 9:
-			case 10:
-				Sound_1.instance.ESSound1(1);
-				Invoke("SayStation", Sound_1.instance.passengerWantToBuy_es_1.length);
-				break;
-			case 0:
-			case 2:
-			case 4:
-			case 5:
-			case 6:
-			case 7:
-			case 8:
-			case 11:
-				Sound_1.instance.ESSound1(3);
-				Invoke("SayStation", Sound_1.instance.passengerWantToBuy_es_3.length);
-				break;
-			default:
-				Sound_1.instance.ESSound1(2);
-				Invoke("SayStation", Sound_1.instance.passengerWantToBuy_es_2.length);
-				break;
-		}
+		// The station grouping of PeppaController.PlaySound1: 1 for 3, 9 and 10; 3 for 0, 2, 4 to 8
+		// and 11; 2 for any other.
+		int group = 2;
+		if (station == 3 || station == 9 || station == 10)
+			group = 1;
+		else if (station == 0 || station == 2 || (station >= 4 && station <= 8) || station == 11)
+			group = 3;
+		AudioClip[] lines = { Sound_1.instance.passengerWantToBuy_es_1, Sound_1.instance.passengerWantToBuy_es_2, Sound_1.instance.passengerWantToBuy_es_3 };
+		Sound_1.instance.ESSound1(group);
+		Invoke("SayStation", lines[group - 1].length);
 	}
 
 	void SayStation() {

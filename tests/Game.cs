@@ -9,11 +9,14 @@ using UnityEngine.UI;
 /// <summary>Starts the example's scenes as its start does, each test on its own preferences file.</summary>
 static class Game
 {
+    static string file;
+
     public static void Start(string scene, string prefs = "sound_is_on=1", int seed = 1, int previousPayment = 0)
     {
         Engine.Reset();
         Engine.Out = TextWriter.Null;
-        string file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+        if (file != null) File.Delete(file);
+        file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
         File.WriteAllText(file, prefs.Replace(";", "\n"));
         PlayerPrefs.FilePath = file;
         UnityEngine.Random.InitState(seed);
