@@ -27,6 +27,7 @@ static class Game
         SeatsInWagons.passengers_wagon_stations.Clear();
         SeatsInWagons.previousPaymentType = previousPayment;
         GameVariables.pasanger_number = 0;
+        Scene3Controller.train_speed = 0;
         Player.Start(scene);
     }
 
