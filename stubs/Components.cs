@@ -57,13 +57,12 @@ namespace UnityEngine
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public readonly List<string> triggers = new List<string>();
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
         public void SetTrigger(string name) { triggers.Add(name); }
     }
 
     public class ParticleSystem : Component
     {
-        public float duration = 2f;
+        const float duration = 2f;
         float playingUntil = -1;
         void Awake() { Play(); }
         public void Play() { playingUntil = Time.time + duration; }
@@ -196,7 +195,6 @@ namespace UnityEngine.UI
     public class Text : Behaviour
     {
         public string text = "";
-        public Color color = Color.white;
     }
 
     public class Image : Behaviour

@@ -39,12 +39,6 @@ namespace UnityEngine
             go.transform.root.gameObject.keepOnLoad = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            Transform t = original is GameObject g ? g.transform : ((Component)(Object)original).transform;
-            return Instantiate(original, t.position, t.rotation);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
@@ -127,7 +121,6 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool enterScene)
@@ -228,7 +221,6 @@ namespace UnityEngine
         public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 
         public Transform root { get { return parent == null ? this : parent.root; } }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
         public void SetParent(Transform newParent)
