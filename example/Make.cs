@@ -45,6 +45,15 @@ static class Make
         return AudioClip.Create(name, (int)(8000 * seconds), 1, 8000, false);
     }
 
+    /// <summary>A hint bubble prefab; child 0 shows the icon that the scripts set on it.</summary>
+    public static GameObject Tip(string name, float iconHeight)
+    {
+        GameObject tip = Prefab(name);
+        Sprite(tip, "speech bubble");
+        Sprite(Obj("icon", 0, iconHeight, tip.transform), "icon");
+        return tip;
+    }
+
     public static Camera MainCamera(GameObject go)
     {
         go.tag = "MainCamera";

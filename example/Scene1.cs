@@ -46,9 +46,7 @@ static class Scene1
         scene.tip_icons = new Sprite[Stations.Length];
         for (int i = 0; i < Stations.Length; i++)
             scene.tip_icons[i] = Make.Art(Stations[i]);
-        scene.tip = Make.Prefab("tip");
-        Make.Sprite(scene.tip, "speech bubble");
-        Make.Sprite(Make.Obj("icon", 0, 0.2f, scene.tip.transform), "station");
+        scene.tip = Make.Tip("tip", 0.2f);
 
         GameObject clock = Make.Obj("clock", -7.5f, 1.5f);
         Make.Sprite(clock, "clock face");

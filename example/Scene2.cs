@@ -44,9 +44,7 @@ static class Scene2
         scene.tip_icons = new Sprite[4];
         for (int i = 0; i < 4; i++)
             scene.tip_icons[i] = Make.Art("ticket " + Scene1.Colours[i]);
-        scene.tip = Make.Prefab("tip");
-        Make.Sprite(scene.tip, "speech bubble");
-        Make.Sprite(Make.Obj("icon", 0, 1.5f, scene.tip.transform), "ticket");
+        scene.tip = Make.Tip("tip", 1.5f);
 
         scene.take_animal = Make.Clip("take passenger", 0.5f);
         scene.bubble = Make.Clip("bubble", 0.3f);

@@ -52,12 +52,8 @@ static class Scene4
         for (int i = 0; i < Scene1.Stations.Length; i++)
             scene.stations_icons[i] = Make.Art(Scene1.Stations[i]);
 
-        scene.tip = Make.Prefab("scene4_tip");
-        Make.Sprite(scene.tip, "speech bubble");
-        Make.Sprite(Make.Obj("icon", 0, 1.5f, scene.tip.transform), "station");
-        scene.tip2 = Make.Prefab("tip_icon");
-        Make.Sprite(scene.tip2, "small speech bubble");
-        Make.Sprite(Make.Obj("icon", 0, 1, scene.tip2.transform), "station");
+        scene.tip = Make.Tip("scene4_tip", 1.5f);
+        scene.tip2 = Make.Tip("tip_icon", 1);
 
         scene.take_animal = Make.Clip("take passenger", 0.5f);
         scene.bubble = Make.Clip("bubble", 0.3f);
