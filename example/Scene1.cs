@@ -32,10 +32,10 @@ static class Scene1
         gudok.big_gudok_pos = Make.Obj("chimney", -6, 5, train.transform).transform;
         train.AddComponent<ArrivalClip>();
 
-        GameObject peppa = Make.Obj("Peppa", 3, -0.5f);
-        Make.Sprite(peppa, "cashier");
-        peppa.AddComponent<Animator>();
-        scene.peppaContr = peppa.AddComponent<PeppaController>();
+        GameObject cashier = Make.Obj("cashier", 3, -0.5f);
+        Make.Sprite(cashier, "cashier");
+        cashier.AddComponent<Animator>();
+        scene.peppaContr = cashier.AddComponent<PeppaController>();
         scene.peppaContr.sc1Contr = scene;
 
         GameObject cloud = Make.Obj("cloud", 0, 3);
