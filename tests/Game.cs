@@ -56,7 +56,12 @@ static class Game
     // scene1: the right station found on the map, and the payment panel open.
     public static Scene1Controller ToPayment(string prefs = "sound_is_on=1", int seed = 1, int previousPayment = 0)
     {
-        Scene1Controller scene = ToStationQuestion(prefs, seed, previousPayment);
+        return FindStation(ToStationQuestion(prefs, seed, previousPayment));
+    }
+
+    // scene1: opens the map, taps the asked station and waits for the payment panel.
+    public static Scene1Controller FindStation(Scene1Controller scene)
+    {
         Tap(GameObject.Find("map").transform.position);
         Tap(scene.map.stations[scene.stationNumber].transform.position);
         Player.Wait(3);

@@ -204,9 +204,7 @@ public class TicketOfficeTests
         Player.Wait(30);
         Assert.False(scene.clockAnim.isPlaying);
 
-        Game.Tap(GameObject.Find("map").transform.position);
-        Game.Tap(scene.map.stations[scene.stationNumber].transform.position);
-        Player.Wait(3);
+        Game.FindStation(scene);
         foreach (char d in Game.Find<CardPayment2>().pinOnTableText.text) Player.Press(d - '0');
         Player.Wait(15);
         Assert.Equal(1, Game.Heard("dh - Dear passengers go through the gate - ru"));
