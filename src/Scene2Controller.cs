@@ -101,8 +101,9 @@ public class Scene2Controller : MonoBehaviour
 		ShowTrain ();
 		Invoke ("PlaySound1", 4.0f);
 		// The loop adds 12 slots, three windows for each of four carriage types (type*3 + window
-		// index); passengers_wagon_stations is not cleared, so it keeps growing on each visit.
+		// index).
 		SeatsInWagons.passengers_wagon_windows.Clear ();
+		SeatsInWagons.passengers_wagon_stations.Clear ();
 		for(int i = 0; i < 12; i++)
 		{
 			SeatsInWagons.passengers_wagon_windows.Add (-1);

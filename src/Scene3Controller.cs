@@ -210,7 +210,7 @@ public class Scene3Controller : MonoBehaviour
 				} 
 				else 
 				{
-					semaphoresSpawnDelay = Random.Range (semaphoresMinSpawnDelay, semaphoresMinSpawnDelay);
+					semaphoresSpawnDelay = Random.Range (semaphoresMinSpawnDelay, semaphoresMaxSpawnDelay);
 				}
 			}
 		}

@@ -32,11 +32,11 @@ public class SemaphoreController : MonoBehaviour
 		{
 			// Eases the shadow a fraction each frame toward the target colour rather than over a
 			// fixed time.
-			shadow.color = Color.Lerp (curShColor, NightColor, Time.deltaTime * 1.5f);
+			shadow.color = Color.Lerp (curShColor, DayColor, Time.deltaTime * 1.5f);
 		} 
 		else 
 		{
-			shadow.color = Color.Lerp (curShColor, DayColor, Time.deltaTime * 1.5f);
+			shadow.color = Color.Lerp (curShColor, NightColor, Time.deltaTime * 1.5f);
 		}
 		semaphoreTrans.position = new Vector2(semaphoreTrans.position.x - Scene3Controller.train_speed * Time.deltaTime, semaphoreTrans.position.y);
 		if (semaphoreTrans.position.x < -20f) 

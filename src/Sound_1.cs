@@ -265,14 +265,14 @@ public class Sound_1 : MonoBehaviour {
 	/// <summary>
 	/// Countdown announcement: the phrase, then the number, then the word "minute" or "minutes",
 	/// each queued for when the previous one ends. Example: time 179 gives (180)/60 = 3 minutes;
-	/// time 58 gives 0.98, truncated to 0.
+	/// time 58 gives 0.98, truncated to 0, and nothing plays.
 	/// </summary>
 	public void Sound30(float time){
 		if(!isSoundON) return;
 		Debug.Log ("time / 60.0f= "+(int)((time+1) / 60.0f));
 		minutesLeft = (int)((time+1) / 60.0f);
-		// Only 1 to 4 minutes have clips; a result of 0 still passes this check.
-		if(minutesLeft > 4) return;
+		// Only 1 to 4 minutes have clips.
+		if(minutesLeft > 4 || minutesLeft < 1) return;
 
 
 		// Uses the component's own source, not PlayClipAtPoint, so a new announcement replaces the

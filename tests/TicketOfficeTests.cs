@@ -198,6 +198,9 @@ public class TicketOfficeTests
         Assert.Equal(1, Game.Heard("dh - ___minutes - ru"));
         Assert.Equal(1, Game.Heard("dh - ___1___ - ru"));
         Assert.Equal(1, Game.Heard("dh - ___minute - ru"));
+        // Under a minute has no number clip, so nothing is announced.
+        Sound_1.instance.Sound30(58);
+        Assert.Equal(2, Game.Heard("dh - Departure is in ___ - ru"));
         Assert.False(scene.clockAnim.isPlaying);
         Player.Wait(15);
         Assert.True(scene.clockAnim.isPlaying);

@@ -139,7 +139,7 @@ public class TripTests
         Player.Wait(10);
         Assert.True(sky.itIsDay);
         SpriteRenderer shadow = Game.All("semaphore(Clone)").Single().GetComponent<SemaphoreController>().shadow;
-        Assert.Equal(0.2f, shadow.color.a, 1);
+        Assert.Equal(0.5f, shadow.color.a, 1);
 
         Game.Tap(new Vector2(-10.31f, 9.3f));
         Player.Wait(1.6f);
@@ -150,7 +150,7 @@ public class TripTests
         Player.Wait(0.1f);
         Assert.True(sky.stars.activeSelf);
         Player.Wait(2);
-        Assert.Equal(0.5f, shadow.color.a, 1);
+        Assert.Equal(0.2f, shadow.color.a, 1);
 
         Game.Tap(new Vector2(10.31f, 9.3f));
         Assert.False(sky.stars.activeSelf);
