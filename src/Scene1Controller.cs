@@ -284,7 +284,7 @@ public class Scene1Controller : MonoBehaviour {
 
         if (paymentType == 3) {
             Sound_1.instance.Sound10();
-            Invoke("SpawTicket", Sound_1.instance.noСhange.length);
+            Invoke("SpawTicket", Sound_1.instance.noChange.length);
         }
     }
 

@@ -14,8 +14,8 @@ public class Sound_1 : MonoBehaviour {
 	public AudioClip peppaSay_1;
 	public List<AudioClip> stationsPeppaVoice = new List<AudioClip>();
     public AudioClip peppaSay_2;
-	public AudioClip сardPayment;
-	public AudioClip noСhange;
+	public AudioClip cardPayment;
+	public AudioClip noChange;
 	public AudioClip coins20;
 	public AudioClip coins50;
 	public AudioClip needToGiveChange;
@@ -138,8 +138,8 @@ public class Sound_1 : MonoBehaviour {
 
 
 		peppaSay_2 = Resources.Load (""+currentLanguage+"/scene1/hp - Dear passengers Pay the fare - "+currentLanguage) as AudioClip;
-		сardPayment = Resources.Load (""+currentLanguage+"/scene1/dh - The passenger paid by credit card - "+currentLanguage) as AudioClip;
-		noСhange = Resources.Load (""+currentLanguage+"/scene1/dh - The passenger paid without change - "+currentLanguage) as AudioClip;
+		cardPayment = Resources.Load (""+currentLanguage+"/scene1/dh - The passenger paid by credit card - "+currentLanguage) as AudioClip;
+		noChange = Resources.Load (""+currentLanguage+"/scene1/dh - The passenger paid without change - "+currentLanguage) as AudioClip;
 		coins20 = Resources.Load (""+currentLanguage+"/scene1/dh - The passenger paid 20 coins - "+currentLanguage) as AudioClip;
 		coins50 = Resources.Load (""+currentLanguage+"/scene1/dh - The passenger paid 50 coins - "+currentLanguage) as AudioClip;
 		needToGiveChange = Resources.Load (""+currentLanguage+"/scene1/dh - He needs to give change - "+currentLanguage) as AudioClip;
@@ -215,7 +215,7 @@ public class Sound_1 : MonoBehaviour {
 	
 	public void Sound7(){
 		if(!isSoundON) return;
-		AudioSource.PlayClipAtPoint (сardPayment, Vector3.zero);
+		AudioSource.PlayClipAtPoint (cardPayment, Vector3.zero);
 	}
 
 	/// <summary>
@@ -239,7 +239,7 @@ public class Sound_1 : MonoBehaviour {
 	
 	public void Sound10(){
 		if(!isSoundON) return;
-		AudioSource.PlayClipAtPoint (noСhange, Vector3.zero);
+		AudioSource.PlayClipAtPoint (noChange, Vector3.zero);
 	}
 
 	public void Sound11(){
