@@ -348,7 +348,7 @@ public class Scene1Controller : MonoBehaviour {
     }
 
     private void GetTicketType() {
-        bool ticket_not_found = false;
+        bool ticket_found = false;
         ticketType = 0;
 
         // The upper bound is exclusive, so slot 11 is never the starting point, only reached by
@@ -372,14 +372,14 @@ public class Scene1Controller : MonoBehaviour {
                         else
                             ticketType = 3;
 
-                ticket_not_found = true;
+                ticket_found = true;
                 // Setting i past the end exits the loop after the first free slot is taken.
                 i = ticket_slots.Count;
             }
         }
 
         // If all twelve slots are taken, ticketType stays 0 and no slot changes.
-        if (!ticket_not_found) 
+        if (!ticket_found) 
             for (int i = 0; i < random_number; i++) {
                 if (!ticket_slots[i]) {
                     ticket_slots[i] = true;
@@ -394,7 +394,7 @@ public class Scene1Controller : MonoBehaviour {
                             else
                                 ticketType = 3;
 
-                    ticket_not_found = true;
+                    ticket_found = true;
                     i = random_number;
                 }
             }
