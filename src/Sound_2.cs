@@ -98,7 +98,7 @@ public class Sound_2 : MonoBehaviour
 			AudioSource.PlayClipAtPoint (wrongAnswer [numb], Vector3.zero);
 		}
 		// The block is lifted after the clip's length even when sound is off.
-		Invoke ("Test", wrongAnswer [numb].length);
+		Invoke ("ResetWrongWagon", wrongAnswer [numb].length);
 	}
 
 	public void Sound3()
@@ -113,7 +113,7 @@ public class Sound_2 : MonoBehaviour
 
 
 	
-	private void Test()
+	private void ResetWrongWagon()
 	{
 		isWrongWagon = false;
 	}
