@@ -75,17 +75,17 @@ public class MoneyPayment : MonoBehaviour {
 		if(Input.GetMouseButtonUp(0)){
 			if(money == null)
 				return;
-			bool isTrue = false;
+			bool isOnMoneyTable = false;
 
 			// The drop test uses the item's own position, not the pointer.
 			Collider2D[] colliders = Physics2D.OverlapPointAll(money.transform.position);
 			foreach(Collider2D h in colliders){
 				if(h.GetComponent<Collider2D>().gameObject.tag == "money_table"){
-					isTrue = true;
+					isOnMoneyTable = true;
 				}
 			}
 
-			if(isTrue){
+			if(isOnMoneyTable){
 				// isOnTable keeps each item counted at most once, so moving it around on the
 				// counter leaves the total unchanged.
 				if(!money.GetComponent<MoneyController>().isOnTable){
