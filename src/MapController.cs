@@ -26,7 +26,7 @@ public class MapController : MonoBehaviour {
 		if (!mapIsOpen || !Input.GetMouseButtonDown(0))
 			return;
 
-		Vector2 mousePos = (Vector2)sc1Contr.GetWorldPositionOnPlane(Input.mousePosition, 0);
+		Vector2 mousePos = sc1Contr.GetWorldPositionOnPlane(Input.mousePosition, 0);
 		foreach (Collider2D col in Physics2D.OverlapPointAll(mousePos)) {
 			int station = Array.IndexOf(stations, col.gameObject);
 			if (station >= 0) {

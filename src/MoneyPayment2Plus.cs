@@ -57,7 +57,7 @@ public class MoneyPayment2Plus : MonoBehaviour {
 		/*
 		 * Генерим сдачу
 		 */
-		int n = (int)zdachaCount;
+		int n = zdachaCount;
 		// This overrides the age check above, so the breakdown below runs for every category.
 		isForJuniorCategory = true;
 		if(isForJuniorCategory){

@@ -99,7 +99,7 @@ public class Scene1Controller : MonoBehaviour {
         if (isPause) return;
 
         if (Input.GetMouseButtonDown(0)) {
-            Vector2 mousePos = (Vector2)GetWorldPositionOnPlane(Input.mousePosition, 0);
+            Vector2 mousePos = GetWorldPositionOnPlane(Input.mousePosition, 0);
             
 
             Collider2D targetObjects = Physics2D.OverlapPoint(mousePos);
@@ -340,7 +340,7 @@ public class Scene1Controller : MonoBehaviour {
         // Sets the sprite on the prefab itself, so every later instance carries the current
         // station icon.
         tip.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = tip_icons[stationNumber];
-        theTip = Instantiate(tip, new Vector2(0, -3), transform.rotation) as GameObject;
+        theTip = Instantiate(tip, new Vector2(0, -3), transform.rotation);
         Destroy(theTip, 3);
 
         if (ageCategory == 2 && map.mapIsActivated)

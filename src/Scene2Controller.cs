@@ -124,7 +124,7 @@ public class Scene2Controller : MonoBehaviour
 			// this passenger's ticket and station.
 			passengers [pasNumb].GetComponent<PasController> ().ticketType = SeatsInWagons.tickets [i];
 			passengers [pasNumb].GetComponent<PasController> ().pasStation = SeatsInWagons.stations [i];
-			GameObject pass = Instantiate (passengers[SeatsInWagons.passengers[i]], spawnPas, transform.rotation) as GameObject;
+			GameObject pass = Instantiate (passengers[SeatsInWagons.passengers[i]], spawnPas, transform.rotation);
 			spawned_passengers.Add (pass);
 			// Passengers are laid out in a row, each spawnDistance to the right of the previous
 			// one.
@@ -223,7 +223,7 @@ public class Scene2Controller : MonoBehaviour
 						if (!wag.window_1) 
 						{
 							wag.window_1 = true;
-							GameObject window = Instantiate (passengersHeads [pasType], wag.windows [0].position, transform.rotation) as GameObject;
+							GameObject window = Instantiate (passengersHeads [pasType], wag.windows [0].position, transform.rotation);
 							window.transform.SetParent(wagP.transform);
 							pasSeat = true;
 
@@ -237,7 +237,7 @@ public class Scene2Controller : MonoBehaviour
 						else if (!wag.window_2) 
 						{
 							wag.window_2 = true;
-							GameObject window = Instantiate (passengersHeads [pasType], wag.windows [1].position, transform.rotation) as GameObject;
+							GameObject window = Instantiate (passengersHeads [pasType], wag.windows [1].position, transform.rotation);
 							window.transform.SetParent(wagP.transform);
 							pasSeat = true;
 							int win_id = wag.type * 3 + 1;
@@ -247,7 +247,7 @@ public class Scene2Controller : MonoBehaviour
 						else if (!wag.window_3) 
 						{
 							wag.window_3 = true;
-							GameObject window = Instantiate (passengersHeads [pasType], wag.windows [2].position, transform.rotation) as GameObject;
+							GameObject window = Instantiate (passengersHeads [pasType], wag.windows [2].position, transform.rotation);
 							window.transform.SetParent (wagP.transform);
 							pasSeat = true;
 							int win_id = wag.type * 3 + 2;
@@ -303,7 +303,7 @@ public class Scene2Controller : MonoBehaviour
 		tip.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = tip_icons[ticketType];
 		// Showing the ticket also returns the passenger to its start position.
 		pas.transform.position = pasContr.startPos;
-		GameObject obj = Instantiate (tip, pas.transform.position, transform.rotation) as GameObject;
+		GameObject obj = Instantiate (tip, pas.transform.position, transform.rotation);
 		obj.transform.SetParent (pas);
 		Destroy (obj, 3f);
 	}

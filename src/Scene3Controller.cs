@@ -107,7 +107,7 @@ public class Scene3Controller : MonoBehaviour
 				int pasHead = SeatsInWagons.passengers_wagon_windows [i];
 				if (pasHead > -1) 
 				{
-					GameObject window = Instantiate (passengersHeads [pasHead], winT.position, transform.rotation) as GameObject;
+					GameObject window = Instantiate (passengersHeads [pasHead], winT.position, transform.rotation);
 					window.transform.SetParent (winT);					
 				}
 

@@ -68,7 +68,7 @@ public class Scene4Controller : MonoBehaviour {
                 int head_type_id = SeatsInWagons.passengers_wagon_windows[i];
                 if (head_type_id > -1)
                 {
-                    GameObject head = Instantiate(passengersHeads[head_type_id], _pos.position, transform.rotation) as GameObject;
+                    GameObject head = Instantiate(passengersHeads[head_type_id], _pos.position, transform.rotation);
                     heads.Add(head);
                     head.transform.SetParent(_pos);
                     head.GetComponent<FaceController>().station_ID = SeatsInWagons.passengers_wagon_stations[i];
@@ -110,7 +110,7 @@ public class Scene4Controller : MonoBehaviour {
                 int head_type_id = SeatsInWagons.passengers_wagon_windows[i];
                 if (head_type_id > -1)
                 {
-                    GameObject head = Instantiate(passengersHeads[head_type_id], _pos.position, transform.rotation) as GameObject;
+                    GameObject head = Instantiate(passengersHeads[head_type_id], _pos.position, transform.rotation);
                     heads.Add(head);
                     head.transform.SetParent(_pos);
                     head.GetComponent<FaceController>().station_ID = SeatsInWagons.passengers_wagon_stations[i];
@@ -219,7 +219,7 @@ public class Scene4Controller : MonoBehaviour {
 						face = _col.transform;
 						faceContr = face.GetComponent<FaceController>();
 						window_ID = faceContr.window_ID;
-						passenger = Instantiate(passengers[faceContr.type], face.position, transform.rotation) as GameObject;
+						passenger = Instantiate(passengers[faceContr.type], face.position, transform.rotation);
 						face.gameObject.SetActive(false);
 						ShowTicket(passenger.transform, faceContr.station_ID);
 						break;
@@ -320,7 +320,7 @@ public class Scene4Controller : MonoBehaviour {
             return;
         // The icon is set on the prefab itself, so the new clone copies it.
         tip.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = stations_icons[station_id];
-        GameObject _tip = Instantiate(tip, pos.position, transform.rotation) as GameObject;
+        GameObject _tip = Instantiate(tip, pos.position, transform.rotation);
         _tip.transform.SetParent(pos);
         Destroy(_tip, 3f);	
     }
@@ -335,7 +335,7 @@ public class Scene4Controller : MonoBehaviour {
         if (pos.FindChild("tip_icon(Clone)") != null)
             return;	
         tip2.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = stations_icons[station_id];
-        GameObject _tip = Instantiate(tip2, pos.position, transform.rotation) as GameObject;
+        GameObject _tip = Instantiate(tip2, pos.position, transform.rotation);
         _tip.transform.SetParent(pos);
         Destroy(_tip, 3f);
     }
