@@ -63,10 +63,10 @@ public class Sound_4 : MonoBehaviour {
 
 
         // Paths take the form "<lang>/scene4/<name> - <lang>". A missing clip loads as null.
-        startScene = Resources.Load(string.Empty + currentLanguage + "/scene4/dh - Whose stop is this - " + currentLanguage) as AudioClip;
-        wrongAnswer.Add(Resources.Load(string.Empty + currentLanguage + "/scene4/dh - This passenger is going on further - " + currentLanguage) as AudioClip);
-        wrongAnswer.Add(Resources.Load(string.Empty + currentLanguage + "/scene4/dh - Think again - " + currentLanguage) as AudioClip);
-        endScene = Resources.Load(string.Empty + currentLanguage + "/scene4/dh - Well done Pepa At the Railway station - " + currentLanguage) as AudioClip;
+        startScene = Resources.Load(currentLanguage + "/scene4/dh - Whose stop is this - " + currentLanguage) as AudioClip;
+        wrongAnswer.Add(Resources.Load(currentLanguage + "/scene4/dh - This passenger is going on further - " + currentLanguage) as AudioClip);
+        wrongAnswer.Add(Resources.Load(currentLanguage + "/scene4/dh - Think again - " + currentLanguage) as AudioClip);
+        endScene = Resources.Load(currentLanguage + "/scene4/dh - Well done Pepa At the Railway station - " + currentLanguage) as AudioClip;
     }
 
     public void Sound1()
